@@ -74,7 +74,7 @@ public class heroScript : MonoBehaviour {
 					}
 					// Scores the first five steps while the hero is still walking on screen before
 					// any scroll.
-					if(gmscript.distance < 5 && gmscript.distance <= heroPosition) {
+					if(gmscript.distance < 5 && gmscript.distance < heroPosition) {
 						isScoreup = true;
 					}
 					heroDirection = 1;

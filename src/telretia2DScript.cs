@@ -82,8 +82,8 @@ public class telretia2DScript : MonoBehaviour {
 			if(obj.GetComponent<GUITexture>() != null) {
 				// Bar offsets map screen coordinates to the camera viewport before the strict
 				// inset bounds check.
-				if((Input.mousePosition.x + spaceWidth) > obj.transform.guiTexture.pixelInset.x) {							// 押下判定x左
-					if((Input.mousePosition.x + spaceWidth) < (obj.transform.guiTexture.pixelInset.x + obj.transform.guiTexture.pixelInset.width)){			// 押下判定x右
+				if((Input.mousePosition.x - spaceWidth) > obj.transform.guiTexture.pixelInset.x) {							// 押下判定x左
+					if((Input.mousePosition.x - spaceWidth) < (obj.transform.guiTexture.pixelInset.x + obj.transform.guiTexture.pixelInset.width)){			// 押下判定x右
 						if((Input.mousePosition.y - spaceHeight) > obj.transform.guiTexture.pixelInset.y) {					// 押下判定y上
 							if((Input.mousePosition.y - spaceHeight) < (obj.transform.guiTexture.pixelInset.y + obj.transform.guiTexture.pixelInset.height)) {	// 押下判定y下
 								touch=true;
