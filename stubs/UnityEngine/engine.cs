@@ -37,24 +37,16 @@ namespace UnityEngine {
 		/// Every object in the scene, children after their parent.
 		/// </summary>
 		public static List<GameObject> All () {
-			List<GameObject> all = new List<GameObject>();
-			foreach(GameObject root in roots) {
-				Add(all, root);
-			}
-			return all;
+			return roots.SelectMany(Tree).ToList();
 		}
 
-		private static void Add (List<GameObject> all, GameObject obj) {
-			all.Add(obj);
-			foreach(Transform child in obj.transform.children) {
-				Add(all, child.gameObject);
-			}
+		// An object, then its children's trees.
+		private static IEnumerable<GameObject> Tree (GameObject obj) {
+			return new[] { obj }.Concat(obj.transform.children.SelectMany(child => Tree(child.gameObject)));
 		}
 
 		internal static IEnumerable<MonoBehaviour> Scripts (GameObject obj) {
-			List<GameObject> all = new List<GameObject>();
-			Add(all, obj);
-			return all.SelectMany(o => o.components.OfType<MonoBehaviour>());
+			return Tree(obj).SelectMany(o => o.components.OfType<MonoBehaviour>());
 		}
 
 		/// <summary>
