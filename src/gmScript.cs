@@ -256,7 +256,6 @@ public class gmScript : MonoBehaviour {
 			instance.transform.position = pos;
 			instance.name = "meteor";
 
-			meteornum++;
 			updatacount = meteorcount;
 		}
 		else if(updatacount > 0 && gamemode == 2) {
