@@ -32,7 +32,7 @@ public class boardScript : MonoBehaviour {
 			TextMesh text = (TextMesh)boardtext.GetComponent( "TextMesh" );
 			// boardtext holds the next label; each recycle adds 10, so signs read 10, 20, 30 and
 			// onward in order.
-			int textvalue =GameObject.Find("GameManager").GetComponent<gmScript>().boardtext;
+			int textvalue =gmscript.boardtext;
 			text.text = "" + textvalue;
 			// Three-digit labels are nudged 0.1 right of the sign's position.
 			if(textvalue > 99) {
@@ -40,7 +40,7 @@ public class boardScript : MonoBehaviour {
 				pos2.x = instance.transform.position.x + 0.1f;
 				boardtext.transform.position = pos2;
 			}
-			GameObject.Find("GameManager").GetComponent<gmScript>().boardtext += 10;
+			gmscript.boardtext += 10;
 			Destroy(gameObject);
 		}
 	}

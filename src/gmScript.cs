@@ -73,11 +73,11 @@ public class gmScript : MonoBehaviour {
 		screenHieght = Screen.height;
 		camera = GameObject.Find("Main Camera");
 
-		cmscript = GameObject.Find("Main Camera").GetComponent<telretia2DScript>();
+		cmscript = camera.GetComponent<telretia2DScript>();
 		smscript = GameObject.Find("SoundManager").GetComponent<smScript>();
 		// -1 keeps the Update phases and spawning idle until GameStart is called.
 		gamemode = -1; // ゲーム開始回避
-		GameObject title = Instantiate (titlelogo) as GameObject; 
+		Instantiate (titlelogo); 
 	}
 
 	public void GameTitle (GameObject parent) {
@@ -111,7 +111,7 @@ public class gmScript : MonoBehaviour {
 		gamemode = -1;
 
 
-		GameObject title = Instantiate (titlelogo) as GameObject;
+		Instantiate (titlelogo);
 
 		// The ranking button is removed from the title when not logged in.
 		if(loginsucess == false)

@@ -98,8 +98,7 @@ public class heroScript : MonoBehaviour {
 				
 				if(isCameramove) {
 					GameObject cam = GameObject.Find("Main Camera");
-					Vector3 moveG = new Vector3(moveArg, 0, 0);		// 移動量xyzを作成
-					cam.transform.Translate(moveG);  							// カメラ移動する
+					cam.transform.Translate(move);  							// カメラ移動する
 				}
 				
 				// Scores halfway through the step, once per step.
@@ -133,7 +132,7 @@ public class heroScript : MonoBehaviour {
 					PlayerPrefs.SetInt("bestscore", best);
 				}
 
-				GameObject gameoverlogo2 = Instantiate(gameoverlogo) as GameObject;
+				Instantiate(gameoverlogo);
 				GameObject.Find("textscore").transform.guiText.text = "" + gmscript.distance;
 				GameObject.Find("textbest").transform.guiText.text = "" + best;
 				if(gmscript.loginsucess == false)

@@ -67,9 +67,7 @@ public class telretia2DScript : MonoBehaviour {
 			pixel.y = pixel.y * scaling;
 			obj.transform.guiText.pixelOffset = pixel;
 
-			float fsize = obj.transform.guiText.fontSize;
-			fsize = fsize * scaling;
-			obj.transform.guiText.fontSize = (int)fsize;
+			obj.transform.guiText.fontSize = (int)(obj.transform.guiText.fontSize * scaling);
 		}
 	}
 	
