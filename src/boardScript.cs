@@ -24,7 +24,7 @@ public class boardScript : MonoBehaviour {
 			GameObject instance =Instantiate(boardPrefab) as GameObject;
 			
 			Vector3 pos =instance.transform.position;
-			pos.x = (float)( stageleft + 38);
+			pos.x = stageleft + 38;
 			pos.y = -3f;
 			instance.transform.position = pos;
 			

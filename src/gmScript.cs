@@ -162,7 +162,7 @@ public class gmScript : MonoBehaviour {
 			
 			GameObject instance =Instantiate(groundPrefab[ground]) as GameObject;
 			Vector3 pos =instance.transform.position;
-			pos.x = (float)(-12 + i * 2);
+			pos.x = -12 + i * 2;
 			pos.y = -5f;
 			instance.transform.position = pos;
 			instance.name = "ground";
@@ -181,7 +181,7 @@ public class gmScript : MonoBehaviour {
 			Vector3 pos =instance.transform.position;
 			// Starts signs at x = 10 and 30 labelled 10 and 20, so the next recycled sign must
 			// read 30.
-			pos.x = (float)(10 + i * 20);
+			pos.x = 10 + i * 20;
 			pos.y = -3f;
 			instance.transform.position = pos;
 			instance.name = "board";
@@ -251,7 +251,7 @@ public class gmScript : MonoBehaviour {
 			premeteor_position2 = premeteor_position1;
 			premeteor_position1 = random;
 
-			pos.x = (float)random;
+			pos.x = random;
 			pos.y = 17f;
 			instance.transform.position = pos;
 			instance.name = "meteor";

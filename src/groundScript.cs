@@ -25,7 +25,7 @@ public class groundScript : MonoBehaviour {
 			GameObject instance =Instantiate(groundPrefab[ground]) as GameObject;
 	
 			Vector3 pos =instance.transform.position;
-			pos.x = (float)(stageleft + 22);
+			pos.x = stageleft + 22;
 			pos.y = -5f;
 			instance.transform.position = pos;
 			instance.name = "ground";

@@ -92,7 +92,7 @@ public class heroScript : MonoBehaviour {
 				}
 			}
 			else {
-				float moveArg = (float)0.2 * heroDirection;
+				float moveArg = 0.2f * heroDirection;
 				Vector3 move = new Vector3(moveArg, 0, 0);		// 移動量xyzを作成
 				transform.Translate(move);  							// hero移動する
 				

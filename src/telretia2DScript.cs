@@ -20,7 +20,7 @@ public class telretia2DScript : MonoBehaviour {
 		// Both public fields must be set and nonzero; the ratios are compared to decide which bars
 		// to add.
 		float lastRatio = gameHeight / gameWidth;
-		float currentRatio = (float)Screen.height / (float)Screen.width;
+		float currentRatio = (float)Screen.height / Screen.width;
 		
 		// Screen wider than the game: side bars. For example a 16:9 game on a 4:3 screen gives w =
 		// 0.75 and 0.125 bars on both sides.
