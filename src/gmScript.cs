@@ -9,7 +9,7 @@ public class gmScript : MonoBehaviour {
 	private telretia2DScript cmscript;
 	private smScript smscript;
 	private int screenwidth;
-	private int screenHieght;
+	private int screenHeight;
 
 	private float timer;
 	private int waitingTime;
@@ -44,7 +44,7 @@ public class gmScript : MonoBehaviour {
 	public float meteorspeed;
 	[HideInInspector]
 	public int meteorcount;
-	private int updatacount;
+	private int meteorCountdown;
 
 	[HideInInspector]
 	public int screenLeft;
@@ -70,7 +70,7 @@ public class gmScript : MonoBehaviour {
 	void Start () {
 
 		screenwidth = Screen.width;
-		screenHieght = Screen.height;
+		screenHeight = Screen.height;
 		camera = GameObject.Find("Main Camera");
 
 		cmscript = camera.GetComponent<telretia2DScript>();
@@ -199,7 +199,7 @@ public class gmScript : MonoBehaviour {
 		}
 
 		// meteorcount is the number of frames between meteors; a lower value means more meteors.
-		updatacount = meteorcount;
+		meteorCountdown = meteorcount;
 
 		gamemode = 0;
 		timer = 0;
@@ -229,7 +229,7 @@ public class gmScript : MonoBehaviour {
 		}
 
 		// 隕石
-		if(updatacount == 0 && gamemode == 2) {
+		if(meteorCountdown == 0 && gamemode == 2) {
 			meteornum++;
 
 
@@ -256,10 +256,10 @@ public class gmScript : MonoBehaviour {
 			instance.transform.position = pos;
 			instance.name = "meteor";
 
-			updatacount = meteorcount;
+			meteorCountdown = meteorcount;
 		}
-		else if(updatacount > 0 && gamemode == 2) {
-			updatacount--;
+		else if(meteorCountdown > 0 && gamemode == 2) {
+			meteorCountdown--;
 		}
 	}
 
