@@ -8,8 +8,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of shared/jobs.md, then the branches they rest on, each through the scenes that
-/// example/ builds and the input a player would give.
+/// One test for each thing the game does, then the branches they rest on, each through the
+/// scenes that example/ builds and the input a player would give.
 /// </summary>
 public class jobTests {
 
